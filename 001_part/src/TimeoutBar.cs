@@ -29,6 +29,7 @@ public class TimeOutBar : MonoBehaviour
     public virtual void OnEnable()
     {
         increasing = true;
+        thePower = fullWidth;
     }
 
     public virtual void Update()
@@ -50,7 +51,7 @@ public class TimeOutBar : MonoBehaviour
     public virtual void OnDisable()
     {
         increasing = false;
-        // Only the displayed width returns to 200 here; thePower keeps its drained value.
+        // The displayed width returns to 200 here; OnEnable refills thePower.
         Rect inset = this.GetComponent<GUITexture>().pixelInset;
         inset.width = 200;
         this.GetComponent<GUITexture>().pixelInset = inset;

@@ -36,7 +36,7 @@ public class CameraController : MonoBehaviour {
         if(cameraFollowX)
 		{
 			// Covers 16% of the remaining gap per frame with the default smoothTime of 0.2.
-			tempX = Mathf.Lerp(thisTransform.position.x, cameraTarget.transform.position.x, 0.8f * smoothTime);
+			tempX = Mathf.Lerp(tempX, cameraTarget.transform.position.x, 0.8f * smoothTime);
 		}
     		
         if(cameraFollowY)

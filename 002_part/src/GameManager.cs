@@ -228,7 +228,7 @@ public class GameManager : MonoBehaviour
         // DeathJump is started every physics step; it does its work before its first yield, so the
         // WaitForSeconds only delays the coroutine's own end.
         StartCoroutine("DeathJump");
-        if (start)
+        if (!start)
         {
             IncreaseSpeed();
         }

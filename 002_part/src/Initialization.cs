@@ -39,11 +39,13 @@ public class Initialization : MonoBehaviour
             {
                 buttonTexture = audioOff;
                 AudioListener.volume = 0;
+                muted = true;
             }
             else if (PlayerPrefs.GetInt("audio").Equals(1))
             {
                 buttonTexture = audioOn;
                 AudioListener.volume = id;
+                muted = false;
             }
         }
         else if (muted == false)
