@@ -198,24 +198,39 @@ public static class Program
 		}
 	}
 
+	// The texts of the active GUIText and TextMesh objects that show something, by object name.
+	public static Dictionary<string, string> Texts ()
+	{
+		Dictionary<string, string> texts = new Dictionary<string, string>();
+		foreach (GUIText t in UnityEngine.Object.FindObjectsOfType<GUIText>())
+			if (t.enabled && t.text.Trim() != "")
+				texts[t.gameObject.name] = t.text.Trim();
+		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+			if (t.text != "")
+				texts[t.gameObject.name] = t.text;
+		return texts;
+	}
+
+	// The active touch buttons, by name, with the screen point at their centre.
+	public static Dictionary<string, Vector3> TouchButtons ()
+	{
+		Dictionary<string, Vector3> found = new Dictionary<string, Vector3>();
+		foreach (Collider2D c in UnityEngine.Object.FindObjectsOfType<Collider2D>())
+			if (c.GetComponent<Continue>() || c.GetComponent<Restart>() || c.GetComponent<global::Main>() || c.GetComponent<Exit>())
+				found[c.gameObject.name] = Camera.main.WorldToScreenPoint(c.transform.position);
+		return found;
+	}
+
 	static void Print (string happened)
 	{
 		List<string> texts = new List<string>();
-		foreach (GUIText t in UnityEngine.Object.FindObjectsOfType<GUIText>())
-			if (t.enabled && t.text.Trim() != "")
-				texts.Add(t.gameObject.name + ": " + t.text.Trim());
-		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType<TextMesh>())
-			if (t.text != "")
-				texts.Add(t.gameObject.name + ": " + t.text);
+		foreach (KeyValuePair<string, string> t in Texts())
+			texts.Add(t.Key + ": " + t.Value);
 		List<string> buttons = new List<string>();
 		foreach (KeyValuePair<string, Rect> b in Host.buttons)
 			buttons.Add(b.Key + " " + b.Value);
-		foreach (Collider2D c in UnityEngine.Object.FindObjectsOfType<Collider2D>())
-			if (c.GetComponent<Continue>() || c.GetComponent<Restart>() || c.GetComponent<global::Main>() || c.GetComponent<Exit>())
-			{
-				Vector3 p = Camera.main.WorldToScreenPoint(c.transform.position);
-				buttons.Add(c.gameObject.name + " (tap " + Math.Round(p.x) + " " + Math.Round(p.y) + ")");
-			}
+		foreach (KeyValuePair<string, Vector3> b in TouchButtons())
+			buttons.Add(b.Key + " (tap " + Math.Round(b.Value.x) + " " + Math.Round(b.Value.y) + ")");
 		if (PauseMenu.myInstance && PauseMenu.myInstance.pausePanel.activeSelf)
 			happened += " paused";
 		if (Host.QuitCalled)
