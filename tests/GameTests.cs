@@ -143,6 +143,9 @@ public class GameTests
 	public void CoinsAndFruitCountAndFiveFruitGiveHealth ()
 	{
 		GameManager game = StartGame();
+		Float bob = Object.FindObjectsOfType<Float>()[0];
+		Assert.NotEqual(bob.originalPosition, bob.transform.position.y);
+		Assert.InRange(bob.transform.position.y - bob.originalPosition, -0.1f, 0.1f);
 		int coins = game.coincount;
 		GameObject coin = Put("Coins");
 		Host.Run(0.06f);
