@@ -33,16 +33,10 @@ namespace GoogleMobileAds.Api
 
 	public class Ad
 	{
-		public readonly string adUnitId;
 		public bool requested, shown, destroyed;
 
 		public event EventHandler<EventArgs> AdLoaded, AdOpened, AdClosing, AdClosed, AdLeftApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
-
-		public Ad (string adUnitId)
-		{
-			this.adUnitId = adUnitId;
-		}
 
 		public void LoadAd (AdRequest request)
 		{
@@ -71,7 +65,7 @@ namespace GoogleMobileAds.Api
 	{
 		public static BannerView last;
 
-		public BannerView (string adUnitId, AdSize size, AdPosition position) : base(adUnitId)
+		public BannerView (string adUnitId, AdSize size, AdPosition position)
 		{
 			last = this;
 		}
@@ -84,7 +78,7 @@ namespace GoogleMobileAds.Api
 
 	public class InterstitialAd : Ad
 	{
-		public InterstitialAd (string adUnitId) : base(adUnitId)
+		public InterstitialAd (string adUnitId)
 		{
 		}
 	}

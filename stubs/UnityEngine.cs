@@ -121,11 +121,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public bool CompareTag (string t)
-		{
-			return tag == t;
-		}
-
 		public static GameObject FindGameObjectWithTag (string t)
 		{
 			GameObject[] all = FindGameObjectsWithTag(t);
@@ -444,8 +439,6 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r, g, b, a;
-
 		public static Color clear { get { return new Color(); } }
 	}
 
