@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -28,9 +29,17 @@ public static class Scenes
 		return go;
 	}
 
-	static T Blank<T> (string name) where T : UnityEngine.Object, new()
+	// Fills a script's art, sound and skin fields with blank placeholders named after the fields.
+	static T Blanks<T> (T script) where T : Component
 	{
-		return new T { name = name };
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+			if (f.FieldType.IsSubclassOf(typeof(UnityEngine.Object)) && f.FieldType != typeof(GameObject) && !f.FieldType.IsSubclassOf(typeof(Component)))
+			{
+				UnityEngine.Object blank = (UnityEngine.Object)Activator.CreateInstance(f.FieldType);
+				blank.name = f.Name;
+				f.SetValue(script, blank);
+			}
+		return script;
 	}
 
 	static GameObject Box (GameObject go, bool trigger)
@@ -57,16 +66,10 @@ public static class Scenes
 	public static void Title ()
 	{
 		Make("Main Camera").AddComponent<Camera>();
-		Initialization init = Make("Initialization").AddComponent<Initialization>();
-		init.play = Blank<Texture>("play");
-		init.audioOn = Blank<Texture>("audioOn");
-		init.audioOff = Blank<Texture>("audioOff");
-		init.credittex = Blank<Texture>("credittex");
-		init.exit = Blank<Texture>("exit");
-		init.skin = Blank<GUISkin>("skin");
+		Initialization init = Blanks(Make("Initialization").AddComponent<Initialization>());
 		init.credits = Text("credits", null, "Credits", false);
 		init.gameObject.AddComponent<ConfirmDialogue>();
-		Make("Loading").AddComponent<LoadingScene>().texture = Blank<Texture2D>("texture");
+		Blanks(Make("Loading").AddComponent<LoadingScene>());
 		Make("Music").AddComponent<DontDestroy>();
 	}
 
@@ -104,11 +107,9 @@ public static class Scenes
 		Box(Make("Main", panel.transform, 1.5f, 1, 2.5f, 1.5f), false).AddComponent<Main>();
 		Box(Make("Exit", panel.transform, 4.5f, 1, 2.5f, 1.5f), false).AddComponent<Exit>();
 		panel.SetActive(false);
-		PauseMenu pause = cam.AddComponent<PauseMenu>();
-		pause.pauseButton = Blank<Texture>("pause");
-		pause.pausePanel = panel;
+		Blanks(cam.AddComponent<PauseMenu>()).pausePanel = panel;
 		cam.AddComponent<CameraShake>();
-		cam.AddComponent<PTShare>().share = Blank<Texture>("share");
+		Blanks(cam.AddComponent<PTShare>());
 		cam.AddComponent<TestInterface>();
 		Make("background", cam.transform, 0, 0, 18, 10).AddComponent<FreezeMovement>().FreezeY = true;
 
@@ -133,14 +134,7 @@ public static class Scenes
 		Box(player, false);
 		player.AddComponent<Animator>();
 		player.AddComponent<extra_PlatformerCharacter2D>();
-		GameManager game = player.AddComponent<GameManager>();
-		game.skin = Blank<GUISkin>("skin");
-		game.coin = Blank<AudioClip>("coin");
-		game.ouch = Blank<AudioClip>("ouch");
-		game.hammer = Blank<AudioClip>("hammer");
-		game.fruit = Blank<AudioClip>("fruit");
-		game.yell = Blank<AudioClip>("yell");
-		game.saveMe = Blank<Texture>("saveMe");
+		GameManager game = Blanks(player.AddComponent<GameManager>());
 		game.boom = Make("boom");
 		game.boom.SetActive(false);
 		game.black = Make("black");
@@ -151,9 +145,7 @@ public static class Scenes
 		for (int i = 0; i < 4; i++)
 			game.Stats[i] = Text(stats[i], game.dispStats.transform, "").GetComponent<GUIText>();
 		game.DieBox = Make("DieBox");
-		Die die = game.DieBox.AddComponent<Die>();
-		die.restart = Blank<Texture>("restart");
-		die.main = Blank<Texture>("main");
+		Blanks(game.DieBox.AddComponent<Die>());
 		game.Final = new TextMesh[] { Label("final distance", game.DieBox.transform), Label("final fruit", game.DieBox.transform), Label("final coins", game.DieBox.transform) };
 		game.reviveme = Text("reviveme", null, "SAVE ME?", false);
 		game.txtcoins = Text("txtcoins", null, "", false).GetComponent<GUIText>();
