@@ -115,8 +115,9 @@ public static class Scenes
 
 		GameObject arrow = Box(Make("Arrow", null, 0, 0, 1, 0.3f, "Arrow"), true);
 		arrow.AddComponent<Rigidbody2D>().gravityScale = 0;
-		arrow.AddComponent<Locator>().sign = Label("sign", arrow.transform).gameObject;
-		arrow.GetComponent<Locator>().sign.GetComponent<TextMesh>().text = "!";
+		TextMesh sign = Label("sign", arrow.transform);
+		sign.text = "!";
+		arrow.AddComponent<Locator>().sign = sign.gameObject;
 		arrow.SetActive(false);
 
 		GameObject follower = Make("Follower", null, 2.5f, 0, 1, 1, "Follower");
@@ -160,7 +161,6 @@ public static class Program
 {
 	public static void Main ()
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Scenes.Open("Title");
 		Print("loaded Title");
