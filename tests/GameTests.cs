@@ -280,6 +280,8 @@ public class GameTests
 		Host.Run(0.1f);
 		Assert.Equal("for    200", Program.Texts()["txtcoins"]);
 		Assert.True(game.timeOutBar.GetComponent<GUITexture>().pixelInset.width > 150);
+		Host.Run(4.6f);
+		Assert.Equal(game.coincount.ToString(), Program.Texts()["final coins"]);
 
 		game = StartGame();
 		game.coincount = 500;

@@ -362,7 +362,7 @@ public class GameManager : MonoBehaviour
             follower.SetActive(false);
             time = Time.timeScale;
             //if sufficent coins, provide option to resume
-            if (coincount > coinThreshold)
+            if (coincount >= coinThreshold)
             {
                 StartCoroutine(AskForRevive());
                 buttonOn = true; //To make the revive button active/inactive
@@ -386,6 +386,7 @@ public class GameManager : MonoBehaviour
     {
         if (buttonOn)
         {
+            revive = false;
             timeOutBar.SetActive(true);
             black.SetActive(true);
             reviveme.SetActive(true);

@@ -12,7 +12,7 @@ public class LoadingScene : MonoBehaviour
         if (instance)
         {
             Destroy(this.gameObject);
-            hide();
+            StartCoroutine(hide());
             return;
         }
         else
