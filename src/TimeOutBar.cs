@@ -16,13 +16,13 @@ public class TimeOutBar : MonoBehaviour
     {
         fullWidth = 200;
         barSpeed = 75;
-        thePower = 200;
+        thePower = fullWidth;
     }
 
     public virtual void Start()
     {
         Rect inset = this.GetComponent<GUITexture>().pixelInset;
-        inset.width = 200;
+        inset.width = fullWidth;
         this.GetComponent<GUITexture>().pixelInset = inset;
     }
 
@@ -51,9 +51,9 @@ public class TimeOutBar : MonoBehaviour
     public virtual void OnDisable()
     {
         increasing = false;
-        // The displayed width returns to 200 here; OnEnable refills thePower.
+        // The displayed width returns to fullWidth here; OnEnable refills thePower.
         Rect inset = this.GetComponent<GUITexture>().pixelInset;
-        inset.width = 200;
+        inset.width = fullWidth;
         this.GetComponent<GUITexture>().pixelInset = inset;
     }
 
