@@ -30,7 +30,7 @@ public class Initialization : MonoBehaviour
         SplashScreen.Hide();
         // Captures the current listener volume so that an unmuted start keeps the level already
         // set instead of forcing it to 1.
-        float id = AudioListener.volume;
+        float volume = AudioListener.volume;
         // A saved "audio" value takes precedence over the inspector's muted flag. A saved value
         // other than 0 or 1 leaves the icon and volume as they are.
         if (PlayerPrefs.HasKey("audio"))
@@ -44,14 +44,14 @@ public class Initialization : MonoBehaviour
             else if (PlayerPrefs.GetInt("audio").Equals(1))
             {
                 buttonTexture = audioOn;
-                AudioListener.volume = id;
+                AudioListener.volume = volume;
                 muted = false;
             }
         }
         else if (muted == false)
         {
             buttonTexture = audioOn;
-            AudioListener.volume = id;
+            AudioListener.volume = volume;
         }
         else
         {
@@ -106,13 +106,11 @@ public class Initialization : MonoBehaviour
         // The 240x160 button sits at the bottom with its left edge 140 left of centre. With a
         // width of 1080 it spans x 400 to 640.
         Rect play1 = new Rect(Screen.width / 2 - 140, Screen.height - 160, 240, 160);
-        bool playb = true;
         if (GUI.Button(play1, play))
         {
             // Destroy takes effect at the end of the frame, so the rest of this pass still runs.
             // OnDisable then stores the sound choice and destroys the banner.
             Destroy(this);
-            playb = !playb;
             loadLevel();
             this.bannerView.Hide();
         }
