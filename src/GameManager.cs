@@ -40,7 +40,7 @@ public class GameManager : MonoBehaviour
     //Dying Deatils
     int currDist = 0; //to keep track of character's distance tarveled in each level.
     int boostCount = 0;
-    float time;
+    float timeScaleAtDeath;
     float deathTime;
     bool showDead = false;
     public static GameManager myInstance;
@@ -246,10 +246,10 @@ public class GameManager : MonoBehaviour
         }
         if (DeactArrow)
         {
-            GameObject[] get = GameObject.FindGameObjectsWithTag("Arrow");
-            for (int i = 0; i < get.Length; i++)
+            GameObject[] arrows = GameObject.FindGameObjectsWithTag("Arrow");
+            for (int i = 0; i < arrows.Length; i++)
             {
-                get[i].SetActive(false);
+                arrows[i].SetActive(false);
             }
         }
     }
@@ -300,8 +300,7 @@ public class GameManager : MonoBehaviour
         // Runs once per death: dead is set here, so later steps fall through to the else branch.
         if (character.anim.GetBool("Dead") && !dead)
         {
-            Vector2 newVel = new Vector2(0, 0);
-            GetComponent<Rigidbody2D>().velocity = newVel;
+            GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
 
 
             dead = true;
@@ -360,7 +359,7 @@ public class GameManager : MonoBehaviour
             GetComponent<Rigidbody2D>().velocity = new Vector2(0, yVel);
             Camera.main.GetComponent<PauseMenu>().enabled = false;
             follower.SetActive(false);
-            time = Time.timeScale;
+            timeScaleAtDeath = Time.timeScale;
             //if sufficent coins, provide option to resume
             if (coincount >= coinThreshold)
             {
@@ -419,7 +418,7 @@ public class GameManager : MonoBehaviour
                 {
                     cols[i].enabled = true;
                 }
-                Time.timeScale = time - 0.1f;
+                Time.timeScale = timeScaleAtDeath - 0.1f;
                 GetComponent<Rigidbody2D>().gravityScale = 2.1f;
                 character.anim.SetBool("Revive", true);
                 character.anim.SetBool("Dead", false);
