@@ -20,8 +20,8 @@ public class GeneratorScript : MonoBehaviour {
     }
     void AddGround(float farhtestGroundEndX)
     {
-        int ans = Random.Range(0, Ground.Length);
-        GameObject ground = Instantiate(Ground[ans]) as GameObject;
+        int randomGroundIndex = Random.Range(0, Ground.Length);
+        GameObject ground = Instantiate(Ground[randomGroundIndex]) as GameObject;
 
         // Each ground prefab needs a child named "floor" whose x scale is its width in world
         // units.
