@@ -21,7 +21,7 @@ public class GeneratorScript : MonoBehaviour {
     void AddGround(float farhtestGroundEndX)
     {
         int randomGroundIndex = Random.Range(0, Ground.Length);
-        GameObject ground = Instantiate(Ground[randomGroundIndex]) as GameObject;
+        GameObject ground = Instantiate(Ground[randomGroundIndex]);
 
         // Each ground prefab needs a child named "floor" whose x scale is its width in world
         // units.
