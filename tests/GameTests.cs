@@ -1,4 +1,4 @@
-// One test a job of DESIGN.md's table, through the scenes that the start builds, then the rules they rest on.
+// One test a job of the game, through the scenes that the start builds, then the rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using Facebook;
